@@ -63,6 +63,8 @@ namespace UnityEngine {
 
 		public void SetActive(bool value) { activeSelf = value; }
 
+		public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(o => o.activeSelf && o.name == name); }
+
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
 		// Host: as in the Inspector; a UI component turns the Transform into a RectTransform.

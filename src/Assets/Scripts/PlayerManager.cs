@@ -60,6 +60,7 @@ public class PlayerManager : MonoBehaviour {
 			_audioSource.clip = DeathSound;
 			_audioSource.Play ();
 			_rb.velocity = Vector2.zero;
+			SpawnDeathParticles ();
 			StartCoroutine (Respawn ());
 		}
 	}
