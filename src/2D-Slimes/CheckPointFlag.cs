@@ -22,6 +22,7 @@ public class CheckPointFlag : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D col) {
 		if (col.tag == "Player") {
 			_doRaiseFlag = true;
+			StartCoroutine (StopFlag ());
 		}
 	}
 
