@@ -17,7 +17,7 @@ public abstract class EngineTest : IDisposable {
 
 	protected EngineTest() {
 		Engine.Reset();
-		SceneManager.scenesInBuild = new[] { "Menu", "Level1", "Level2", "Level3", "Level4", "Level5", "Level6", "Level7", "Level8", "Level9Extra", "LevelSelect" };
+		SceneManager.scenesInBuild = new[] { "Menu", "Level1", "Level2", "Level3", "Level4", "Level5", "Level6", "Level7", "Level8", "Level9Extra", "LevelSelect", "Leaderboard" };
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + Dreamlo.Start(0));
 	}
 

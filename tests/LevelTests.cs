@@ -269,6 +269,20 @@ public class LevelTests : EngineTest {
 		Assert.Equal("Time: 0.5", level.TimePassedText.text);
 	}
 
+	[Fact]
+	public void ANewRecordUploadsTheWholeSecondsToTheLevelsBoardReplacingTheOldEntry() {
+		PlayerPrefs.SetString("L_Name", "Ada Lovelace");
+		PlayerPrefs.SetFloat("Level1", 999);
+		Frames(25);
+		Finish();
+		Engine.Frame(0.1f);
+		Assert.Equal("Ada Lovelace|2\n", Board("public1"));
+
+		level.GetComponent<LevelLeaderboardInteract>().UploadRecordTime("Ada Lovelace", 1.9f);
+		Engine.Frame(0.1f);
+		Assert.Equal("Ada Lovelace|1\n", Board("public1"));
+	}
+
 	[Theory]
 	[InlineData(1, 2)]
 	[InlineData(9, 9)]

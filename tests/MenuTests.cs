@@ -39,6 +39,17 @@ public class MenuTests : EngineTest {
 	}
 
 	[Fact]
+	public void AnEmptyNameFieldSendsTheCurrentNameWithZeroToTheBoard() {
+		PlayerPrefs.SetString("L_Name", "Ada");
+		new WWW("http://dreamlo.com/lb/YOUR_DREAMLO_PRIVATE_CODE/add/Ada/7");
+		Engine.Frame(0.1f);
+		menu.SetL_Name();
+		Engine.Frame(0.1f);
+		Assert.Equal("Ada|0\n", Board("menuPublic"));
+		Assert.Equal("Ada", PlayerPrefs.GetString("L_Name"));
+	}
+
+	[Fact]
 	public void MuteTogglesTheListenerAndTheButtonSprite() {
 		AudioListener.volume = 0;
 		Engine.Frame(0.1f);
