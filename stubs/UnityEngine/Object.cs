@@ -21,6 +21,7 @@ namespace UnityEngine {
 			Engine.Destroy(obj as GameObject ?? ((Component)obj).gameObject, t);
 		}
 
+		// A prefab is kept in the scene as an inactive object; its copies are active.
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
 			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
 			GameObject copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
