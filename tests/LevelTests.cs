@@ -196,6 +196,12 @@ public class LevelTests : EngineTest {
 		follow.yFollow = false;
 		Engine.Frame(0.1f);
 		Assert.Equal(-2f, camera.transform.position.y);
+		Frames(40);
+		Assert.InRange(camera.transform.position.x, 2.99f, 3.01f);
+		follow.xFollow = false;
+		follow.yFollow = true;
+		Frames(40);
+		Assert.InRange(camera.transform.position.y, -0.01f, 0.01f);
 
 		foreach (var trigger in new[] { ("CameraRed", Color.red), ("CameraGreen", Color.green), ("CameraBlue", Color.blue) }) {
 			Touch(trigger.Item1);

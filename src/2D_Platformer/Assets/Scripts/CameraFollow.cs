@@ -15,12 +15,12 @@ public class CameraFollow : MonoBehaviour
         {
             if (xFollow && !yFollow)
             {
-                transform.position = Vector2.Lerp(transform.position, Target.position, 2.5f*Time.deltaTime);
+                transform.position = Vector2.Lerp(transform.position - new Vector3(xOffset, 0), Target.position, 2.5f*Time.deltaTime);
                 transform.position = new Vector3(transform.position.x + xOffset, 0 +yOffset, transform.position.z - 10);
             }
             else if (yFollow && !xFollow)
             {
-                transform.position = Vector2.Lerp(transform.position, Target.position, 2.5f * Time.deltaTime);
+                transform.position = Vector2.Lerp(transform.position - new Vector3(0, yOffset), Target.position, 2.5f * Time.deltaTime);
                 transform.position = new Vector3(0 + xOffset, transform.position.y + yOffset, transform.position.z - 10);
             }
             else if (xFollow && yFollow)
