@@ -50,6 +50,14 @@ public class MenuTests : EngineTest {
 	}
 
 	[Fact]
+	public void HoldingReturnOnAnEmptyFieldSendsTheNameOnce() {
+		Engine.Frame(0.1f);
+		Input.Press(KeyCode.Return);
+		Frames(5);
+		Assert.Equal(2, Dreamlo.Requests);
+	}
+
+	[Fact]
 	public void MuteTogglesTheListenerAndTheButtonSprite() {
 		AudioListener.volume = 0;
 		Engine.Frame(0.1f);

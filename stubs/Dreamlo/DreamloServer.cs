@@ -16,6 +16,7 @@ public sealed class DreamloServer {
 	readonly Dictionary<string, Dictionary<string, double>> boards = new Dictionary<string, Dictionary<string, double>>();
 	readonly Dictionary<string, string> privateCodes = new Dictionary<string, string>();
 	TcpListener listener;
+	public int Requests;
 
 	public DreamloServer(IEnumerable<string> codePairs) {
 		foreach (string pair in codePairs) {
@@ -65,6 +66,7 @@ public sealed class DreamloServer {
 		string[] parts = at < 0 ? new string[0] : target.Substring(at + 4).Split('/');
 		string verb = parts.Length > 1 ? parts[1] : "", name = parts.Length > 2 ? WebUtility.UrlDecode(parts[2]) : "";
 		lock (boards) {
+			Requests++;
 			if (parts.Length > 1 && boards.TryGetValue(parts[0], out Dictionary<string, double> board)) {
 				if (verb == "add" && parts.Length > 3 && double.TryParse(parts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out double score)) {
 					board[name] = score;

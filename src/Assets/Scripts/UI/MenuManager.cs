@@ -60,7 +60,7 @@ public class MenuManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey (KeyCode.Return))
+		if (Input.GetKeyDown (KeyCode.Return))
 			SetL_Name ();
 
 	}
