@@ -26,10 +26,10 @@ public class SlimesTests : EngineTest {
 		return move;
 	}
 
-	static void Tap(KeyCode key) {
+	static void Tap(KeyCode key, float seconds = 1f / 60) {
 		Input.Release(key);
 		Input.Press(key);
-		Engine.Frame(1f / 60);
+		Engine.Frame(seconds);
 	}
 
 	[Fact]
@@ -54,6 +54,8 @@ public class SlimesTests : EngineTest {
 		move.transform.position = new Vector3(-5, 5);
 		Box("Left wall", -6.1f, 5);
 		Tap(KeyCode.Space);
+		Assert.Equal(10f, body.velocity.x, 3);
+		Tap(KeyCode.Space, 1f / 30);
 		Assert.Equal(10f, body.velocity.x, 3);
 	}
 

@@ -51,11 +51,11 @@ public class PlayerMoveV2 : MonoBehaviour {
 				print (JumpVelocity * dividedInCompare * Time.deltaTime);
 
 				if (isTouchingRight() && !isGrounded()) {
-					rb.velocity = new Vector2(-JumpVelocity * dividedInCompare * Time.deltaTime, JumpVelocity*-Physics2D.gravity.normalized.y);
+					rb.velocity = new Vector2(-JumpVelocity, JumpVelocity*-Physics2D.gravity.normalized.y);
 					playerManager.Jumped();
 				} 
 				else if (isTouchingLeft() && !isGrounded()) {
-					rb.velocity = new Vector2(JumpVelocity * dividedInCompare * Time.deltaTime, JumpVelocity*-Physics2D.gravity.normalized.y);
+					rb.velocity = new Vector2(JumpVelocity, JumpVelocity*-Physics2D.gravity.normalized.y);
 					playerManager.Jumped();
 				}
 			}	
