@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -47,6 +48,19 @@ public class LeaderboardTests : EngineTest {
 	}
 
 	[Fact]
+	public void ReadsADecimalTimeUnderACommaLocale() {
+		Upload("private1", "Ada", 30);
+		Upload("private1", "Bob", 20.5f);
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			Frames(9);
+		} finally {
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		}
+		Assert.Equal(20.5f, board.leaderboardDataToDisplay.Single().time);
+	}
+
+	[Fact]
 	public void AnUnreachableServerShowsTheConnectionProblemWindow() {
 		Dreamlo.Stop();
 		Frames(2);
@@ -74,5 +88,17 @@ public class HighscoresTests : EngineTest {
 		Highscores highscores = Add<Highscores>("Highscores");
 		Engine.Frame(0.1f);
 		Assert.Equal(new[] { "PlayerTwo: 95", "PlayerOne: 16.5" }, highscores.highscoresList.Select(h => h.username + ": " + h.time));
+	}
+
+	[Fact]
+	public void UploadsAndReadsADecimalTimeUnderACommaLocale() {
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			Highscores highscores = Add<Highscores>("Highscores");
+			Engine.Frame(0.1f);
+			Assert.Equal(new[] { 95f, 16.5f }, highscores.highscoresList.Select(h => h.time));
+		} finally {
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		}
 	}
 }

@@ -24,7 +24,7 @@ public class Highscores : MonoBehaviour {
 
     IEnumerator UploadNewHighscore(string username, float time)
     {
-        WWW www = new WWW(webURL + privateCode + "/add/" + WWW.EscapeURL(username) + "/" + time);
+        WWW www = new WWW(webURL + privateCode + "/add/" + WWW.EscapeURL(username) + "/" + time.ToString(System.Globalization.CultureInfo.InvariantCulture));
         yield return www;
 
         if (string.IsNullOrEmpty(www.error))
@@ -58,7 +58,7 @@ public class Highscores : MonoBehaviour {
         {
             string[] entryInfo = entries[i].Split(new char[] {'|'});
             string username = entryInfo[0];
-            float time = float.Parse(entryInfo[1]);
+            float time = float.Parse(entryInfo[1], System.Globalization.CultureInfo.InvariantCulture);
             highscoresList[i] = new Highscore(username, time);
             print(highscoresList[i].username + ": " + highscoresList[i].time);
         }

@@ -99,7 +99,7 @@ public class LeaderboardManager : MonoBehaviour
         {
             string[] entryInfo = data[i].Split(new char[] { '|' });
             string name = entryInfo[0];
-            float time = float.Parse(entryInfo[1]);
+            float time = float.Parse(entryInfo[1], System.Globalization.CultureInfo.InvariantCulture);
             leaderboardDataList[i] = new LeaderboardData(name, time);
 
             if(i > startVal)
