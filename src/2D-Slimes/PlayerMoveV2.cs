@@ -47,8 +47,8 @@ public class PlayerMoveV2 : MonoBehaviour {
 				playerManager.Jumped();
 			} 
 			else {
-				int dividedInCompare = 60;
-				print (JumpVelocity * dividedInCompare * Time.deltaTime);
+				int referenceFrameRate = 60;
+				print (JumpVelocity * referenceFrameRate * Time.deltaTime);
 
 				if (isTouchingRight() && !isGrounded()) {
 					rb.velocity = new Vector2(-JumpVelocity, JumpVelocity*-Physics2D.gravity.normalized.y);
@@ -89,23 +89,23 @@ public class PlayerMoveV2 : MonoBehaviour {
 	}
 		
 	bool isGrounded() {
-		RaycastHit2D leftGroundRay = Physics2D.Raycast(transform.position+Vector3.down*0.51f, Vector2.down, _rayDistance);
-		RaycastHit2D leftGroundRay2 = Physics2D.Raycast (new Vector3 (transform.position.x + 0.4f, transform.position.y-0.51f, 0f), 
+		RaycastHit2D groundRay = Physics2D.Raycast(transform.position+Vector3.down*0.51f, Vector2.down, _rayDistance);
+		RaycastHit2D groundRay2 = Physics2D.Raycast (new Vector3 (transform.position.x + 0.4f, transform.position.y-0.51f, 0f), 
 			Vector2.down, _rayDistance);
-		RaycastHit2D leftGroundRay3 = Physics2D.Raycast (new Vector3 (transform.position.x - 0.4f, transform.position.y-0.51f, 0f), 
+		RaycastHit2D groundRay3 = Physics2D.Raycast (new Vector3 (transform.position.x - 0.4f, transform.position.y-0.51f, 0f), 
 			Vector2.down, _rayDistance);
 
-		RaycastHit2D leftRay = Physics2D.Raycast(transform.position+Vector3.up*0.51f, Vector2.up, _rayDistance);
-		RaycastHit2D leftRay2 = Physics2D.Raycast (new Vector3 (transform.position.x + 0.4f, transform.position.y + 0.51f, 0f), 
+		RaycastHit2D invertedGroundRay = Physics2D.Raycast(transform.position+Vector3.up*0.51f, Vector2.up, _rayDistance);
+		RaycastHit2D invertedGroundRay2 = Physics2D.Raycast (new Vector3 (transform.position.x + 0.4f, transform.position.y + 0.51f, 0f), 
 			Vector2.up, _rayDistance);
-		RaycastHit2D leftRay3 = Physics2D.Raycast (new Vector3 (transform.position.x - 0.4f, transform.position.y + 0.51f, 0f), 
+		RaycastHit2D invertedGroundRay3 = Physics2D.Raycast (new Vector3 (transform.position.x - 0.4f, transform.position.y + 0.51f, 0f), 
 			Vector2.up, _rayDistance);
 
-		if (leftGroundRay.collider != null || leftGroundRay2.collider != null || leftGroundRay3.collider != null) {
+		if (groundRay.collider != null || groundRay2.collider != null || groundRay3.collider != null) {
 			return true;
 		}
 
-		if (leftRay.collider != null || leftRay2.collider != null || leftRay3.collider != null) {
+		if (invertedGroundRay.collider != null || invertedGroundRay2.collider != null || invertedGroundRay3.collider != null) {
 			return true;
 		}
 
