@@ -15,7 +15,7 @@ public class GenerateSpikes : MonoBehaviour {
 
 		for (int i = 0; i < N; i++)
 		{
-			GameObject GO = Instantiate(SpikePrefab, new Vector3(transform.position.x + sizeOfSprite*i, transform.position.y, transform.position.z), Quaternion.identity) as GameObject; // creates a cloned object (instance of 'clone' cannot exist without prefab)
+			GameObject GO = Instantiate(SpikePrefab, new Vector3(transform.position.x + sizeOfSprite*i, transform.position.y, transform.position.z), Quaternion.identity); // creates a cloned object (instance of 'clone' cannot exist without prefab)
 			GO.gameObject.GetComponent<SpriteRenderer> ().sortingOrder = 10;
 			GO.GetComponent<PolygonCollider2D> ().enabled = false;
 

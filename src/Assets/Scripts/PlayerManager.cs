@@ -81,7 +81,7 @@ public class PlayerManager : MonoBehaviour {
 	}
 
 	public void SpawnDeathParticles(){
-		Transform _DeathObject = (Transform)Instantiate (DeathParticles, transform.position, Quaternion.identity);
+		Transform _DeathObject = Instantiate (DeathParticles, transform.position, Quaternion.identity);
 		Destroy (_DeathObject.gameObject, 3f);
 	}
 
