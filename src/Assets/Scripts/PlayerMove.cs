@@ -17,13 +17,13 @@ public class PlayerMove : MonoBehaviour {
 
 	//Wall-Jumping
 	bool canMove;
-	float _airFricition;
+	float _airFriction;
 	bool _wallFreeze;
 	int _lastWallJumpDirection;
 
 	// Use this for initialization
 	void Start () {
-		_airFricition = 5f;
+		_airFriction = 5f;
 		_canSwitchInAir = true;
 		canMove = true;
 		_rayDistance = 0.2f;
@@ -63,9 +63,9 @@ public class PlayerMove : MonoBehaviour {
 		if (!canMove && !isGrounded ()) {
 			float horizontal = Input.GetAxis ("Horizontal");
 			if(_lastWallJumpDirection == -1 && horizontal > 0)
-				rb.AddForce (new Vector2 (horizontal * SpeedVelocity * _airFricition, 0));
+				rb.AddForce (new Vector2 (horizontal * SpeedVelocity * _airFriction, 0));
 			if(_lastWallJumpDirection == 1 && horizontal < 0)
-				rb.AddForce (new Vector2 (horizontal * SpeedVelocity * _airFricition, 0));
+				rb.AddForce (new Vector2 (horizontal * SpeedVelocity * _airFriction, 0));
 		}
 
 
@@ -80,13 +80,13 @@ public class PlayerMove : MonoBehaviour {
 			} else if (isTouchingRight () && !isGrounded ()) {
 				rb.velocity = new Vector2 (-JumpVelocity * jumpRatio, JumpVelocity * -Physics2D.gravity.normalized.y);
 				canMove = false;
-				StartCoroutine (CanMoveCorountine (0.4f));
+				StartCoroutine (CanMoveCoroutine (0.4f));
 				_lastWallJumpDirection = -1;
 				playerManager.Jumped ();
 			} else if (isTouchingLeft () && !isGrounded ()) {
 				rb.velocity = new Vector2 (JumpVelocity * jumpRatio, JumpVelocity * -Physics2D.gravity.normalized.y);
 				canMove = false;
-				StartCoroutine (CanMoveCorountine (0.4f));
+				StartCoroutine (CanMoveCoroutine (0.4f));
 				_lastWallJumpDirection = 1;
 				playerManager.Jumped ();
 			}
@@ -181,7 +181,7 @@ public class PlayerMove : MonoBehaviour {
 
 	}
 
-	IEnumerator CanMoveCorountine(float _timeToWait){
+	IEnumerator CanMoveCoroutine(float _timeToWait){
 		yield return new WaitForSeconds (_timeToWait);
 		canMove = true;
 	}

@@ -9,10 +9,10 @@ public class BaseManager : MonoBehaviour {
 	// Use this for initialization
 	private void Start ()
     {
-        StartCoroutine(IteriateBlockTiles());
+        StartCoroutine(IterateBlockTiles());
 	}
 
-    private IEnumerator IteriateBlockTiles()
+    private IEnumerator IterateBlockTiles()
     {
         yield return new WaitForSeconds(TimeScale);
         for (int i = 0; i < BlockTiles.Length; i++)

@@ -16,7 +16,7 @@ public class LevelManager : MonoBehaviour {
 
 	[Header("GameObjects")]
 	public Transform Flag;
-	Vector3 NewFlagPosiion;
+	Vector3 NewFlagPosition;
 
 	[Header("UI Elements")]
 	public Text WinText;
@@ -48,7 +48,7 @@ public class LevelManager : MonoBehaviour {
 
 		if (LevelCompleted) {
 
-			Flag.position = Vector3.Lerp (Flag.position, NewFlagPosiion, 2.5f * Time.deltaTime);
+			Flag.position = Vector3.Lerp (Flag.position, NewFlagPosition, 2.5f * Time.deltaTime);
 
 			WinText.enabled = true;
 
@@ -118,7 +118,7 @@ public class LevelManager : MonoBehaviour {
 			col.GetComponent<PlayerCollision> ().enabled = false;
 			col.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 
-			NewFlagPosiion = Flag.position + Vector3.up * 1.65f;
+			NewFlagPosition = Flag.position + Vector3.up * 1.65f;
 
 			GetComponent<BoxCollider2D> ().enabled = false;
 
