@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// A level's scene, as JOBS.md's "A level" lays it out: camera, vignette, player on the ground, the finish "Level1".
+// A level's scene: camera, vignette, player on the ground, the finish "Level1".
 public class LevelTests : EngineTest {
 	readonly Camera camera;
 	readonly CameraFollow follow;
